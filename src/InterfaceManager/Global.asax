@@ -1,0 +1,1 @@
+<%@ Application Inherits="InterfaceManager.MvcApplication" Language="C#" %>

@@ -1,0 +1,104 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+namespace InterfaceManager.Tests
+{
+    /// <summary>
+    /// Starts the site with start.sh on a free loopback port, waits until / answers, and stops it
+    /// with SIGTERM.
+    /// </summary>
+    public class SiteFixture : IDisposable
+    {
+        private Process _Site;
+        private string _BaseUrl;
+
+        public SiteFixture()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            _BaseUrl = "http://127.0.0.1:" + port + "/";
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "start.sh")))
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            ProcessStartInfo info = new ProcessStartInfo("bash", Path.Combine(root, "start.sh"));
+            info.UseShellExecute = false;
+            info.EnvironmentVariables["PORT"] = port.ToString();
+            _Site = Process.Start(info);
+            for (int i = 0; i < 180; i++)
+            {
+                try
+                {
+                    Get("");
+                    return;
+                }
+                catch (WebException)
+                {
+                    Thread.Sleep(1000);
+                }
+            }
+            throw new TimeoutException("The site did not answer at " + _BaseUrl);
+        }
+
+        /// <summary>
+        /// Returns the body of the answer, an error status's included; data, when given, is POSTed.
+        /// </summary>
+        public string Get(string path, string data = null)
+        {
+            WebClient client = new WebClient();
+            client.Encoding = Encoding.UTF8;
+            try
+            {
+                if (data == null)
+                    return client.DownloadString(_BaseUrl + path);
+                client.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
+                return client.UploadString(_BaseUrl + path, data);
+            }
+            catch (WebException e)
+            {
+                if (e.Response == null)
+                    throw;
+                return new StreamReader(e.Response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+            }
+        }
+
+        public void Dispose()
+        {
+            Process.Start("kill", "-TERM " + _Site.Id).WaitForExit();
+            _Site.WaitForExit(30000);
+        }
+    }
+
+    public class SiteTests : IClassFixture<SiteFixture>
+    {
+        private SiteFixture _Site;
+
+        public SiteTests(SiteFixture site)
+        {
+            _Site = site;
+        }
+
+        [Fact]
+        public void HomePageShowsTheMenu()
+        {
+            string page = _Site.Get("");
+            Assert.Contains("href=\"/Home/ChooseInterface?actionType=1\"", page);
+            Assert.Contains("href=\"/Home/InterestCalculationWZ\"", page);
+            Assert.Contains("href=\"/Programs\"", page);
+        }
+
+        [Fact]
+        public void ChooseInterfaceWithoutActionTypeShowsTheErrorView()
+        {
+            Assert.Contains("an error occurred while processing", _Site.Get("Home/ChooseInterface"));
+        }
+    }
+
+}
