@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
+using TestKendoMenu.Models;
 using Xunit;
 
 namespace InterfaceManager.Tests
@@ -99,6 +102,59 @@ namespace InterfaceManager.Tests
         {
             Assert.Contains("an error occurred while processing", _Site.Get("Home/ChooseInterface"));
         }
+
+        [Fact]
+        public void ChooserShowsTheActionTypeAndTheReadUrl()
+        {
+            string page = _Site.Get("Home/ChooseInterface?actionType=3");
+            Assert.Contains("Action type: 3", page);
+            Assert.Contains("\"/Home/ReadInterfaceListView\"", page);
+        }
+
+        [Fact]
+        public void ListReadAnswersTheTestingInterface()
+        {
+            string json = _Site.Get("Home/ReadInterfaceListView", "page=1&pageSize=10");
+            Assert.Contains("\"InterfaceName\":\"Testing\"", json);
+            Assert.Contains("\"Total\":1", json);
+        }
+
+        [Fact]
+        public void WizardShowsTheParamsAndTheMonths()
+        {
+            string page = _Site.Get("Home/InterestCalculationWZ");
+            Assert.Contains("Interest Calculation", page);
+            Assert.Contains("name=\"Rate\" type=\"text\" value=\"3.5\"", page);
+            Assert.Contains("name=\"Amount\" type=\"text\" value=\"10000\"", page);
+            Assert.Contains("name=\"Years\" type=\"text\" value=\"5\"", page);
+            Assert.Equal(12, Regex.Matches(page, "<option").Count);
+            Assert.Contains("<option value=\"1\">ינואר</option>", page);
+            Assert.Contains("<option value=\"12\">דצמבר</option>", page);
+            Assert.Contains("type=\"date\"", page);
+        }
+
+        [Fact]
+        public void DatePickerHasItsDateField()
+        {
+            Assert.Contains("type=\"date\"", _Site.Get("Home/DatePicker"));
+        }
     }
 
+    public class InterfaceModelTests
+    {
+        [Fact]
+        public void GetParamValueByNameTakesTheFirstMatchOrAFixedLiteral()
+        {
+            InterfaceModel model = new InterfaceModel();
+            model.InterfaceParams = new List<InterfaceParamsModel>
+            {
+                new InterfaceParamsModel { ParamName = "Rate", ParamDefaultValue = "3.5" },
+                new InterfaceParamsModel { ParamName = "Years", ParamDefaultValue = "5" },
+                new InterfaceParamsModel { ParamName = "Years", ParamDefaultValue = "10" }
+            };
+            Assert.Equal("3.5", model.GetParamValueByName("Rate"));
+            Assert.Equal("5", model.GetParamValueByName("Years"));
+            Assert.Equal("kukkuku", model.GetParamValueByName("rate"));
+        }
+    }
 }
