@@ -138,6 +138,25 @@ namespace InterfaceManager.Tests
         {
             Assert.Contains("type=\"date\"", _Site.Get("Home/DatePicker"));
         }
+
+        [Fact]
+        public void ProgramsPageHasItsFormToTheSubjects()
+        {
+            string page = _Site.Get("Programs/Index");
+            Assert.Contains("<form action=\"/Programs/MultiSelectDDL\" method=\"get\">", page);
+            Assert.Contains("name=\"progId\" type=\"number\"", page);
+        }
+
+        [Fact]
+        public void MultiSelectListsTheFourSubjects()
+        {
+            string page = _Site.Get("Programs/MultiSelectDDL?progId=7");
+            Assert.Contains("multiple=\"multiple\" name=\"selectedSubject\"", page);
+            Assert.Contains("<option value=\"-111\">All</option>", page);
+            Assert.Contains("<option value=\"1\">good</option>", page);
+            Assert.Contains("<option value=\"2\">better</option>", page);
+            Assert.Contains("<option value=\"3\">best</option>", page);
+        }
     }
 
     public class InterfaceModelTests
