@@ -13,8 +13,8 @@ using Xunit;
 namespace InterfaceManager.Tests
 {
     /// <summary>
-    /// Starts the site with start.sh on a free loopback port, waits until / answers, and stops it
-    /// with SIGTERM.
+    /// Starts the site with start.sh on a free loopback port, waits until / answers without an error
+    /// status (nginx answers 502 until the FastCGI server is up), and stops it with SIGTERM.
     /// </summary>
     public class SiteFixture : IDisposable
     {
@@ -39,7 +39,7 @@ namespace InterfaceManager.Tests
             {
                 try
                 {
-                    Get("");
+                    new WebClient().DownloadString(_BaseUrl);
                     return;
                 }
                 catch (WebException)
