@@ -134,6 +134,28 @@ namespace InterfaceManager.Tests
         }
 
         [Fact]
+        public void WizardAnswersRequestsThatArriveTogether()
+        {
+            ServicePointManager.DefaultConnectionLimit = 40;
+            _Site.Get("Home/InterestCalculationWZ");
+            for (int round = 0; round < 5; round++)
+            {
+                string[] pages = new string[40];
+                Thread[] threads = new Thread[pages.Length];
+                for (int i = 0; i < threads.Length; i++)
+                {
+                    int n = i;
+                    threads[n] = new Thread(() => pages[n] = _Site.Get("Home/InterestCalculationWZ"));
+                    threads[n].Start();
+                }
+                foreach (Thread thread in threads)
+                    thread.Join();
+                foreach (string page in pages)
+                    Assert.Contains("Interest Calculation", page);
+            }
+        }
+
+        [Fact]
         public void DatePickerHasItsDateField()
         {
             Assert.Contains("type=\"date\"", _Site.Get("Home/DatePicker"));

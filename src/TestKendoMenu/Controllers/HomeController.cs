@@ -38,11 +38,12 @@ namespace TestKendoMenu.Controllers
         private T DeserializeObject<T>(string filename)
         {
             XmlSerializer ser = new XmlSerializer(typeof(T));
-            FileStream fs = new FileStream(filename, FileMode.Open);
-            XmlReader reader = XmlReader.Create(fs);
-            T obj = (T)ser.Deserialize(reader);
-            fs.Close();
-            return obj;
+            using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                XmlReader reader = XmlReader.Create(fs);
+                T obj = (T)ser.Deserialize(reader);
+                return obj;
+            }
         }
         public ActionResult InterestCalculationWZ()
         {
