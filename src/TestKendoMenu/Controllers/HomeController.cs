@@ -41,8 +41,7 @@ namespace TestKendoMenu.Controllers
             using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 XmlReader reader = XmlReader.Create(fs);
-                T obj = (T)ser.Deserialize(reader);
-                return obj;
+                return (T)ser.Deserialize(reader);
             }
         }
         public ActionResult InterestCalculationWZ()
