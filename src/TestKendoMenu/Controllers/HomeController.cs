@@ -47,8 +47,7 @@ namespace TestKendoMenu.Controllers
         public ActionResult InterestCalculationWZ()
         {
             InterfaceModel model = new InterfaceModel();
-            // Path.GetFileName strips any directories, so the file is always read from App_Data.
-            string path = Path.Combine(Server.MapPath("~/App_Data"), Path.GetFileName("interfaceModel.xml"));
+            string path = Path.Combine(Server.MapPath("~/App_Data"), "interfaceModel.xml");
             List<DataType> lst = new List<DataType>();
             //// internationalize the Month Names and change them to begin with Jan (1) and not Empty (0)
             CultureInfo hebrewInfo = CultureInfo.GetCultureInfo("he-IL");
